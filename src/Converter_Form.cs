@@ -236,18 +236,19 @@ namespace SerialCom
             label_EJ511.Text = "Firmware Version(Capture):";
             //capture 
             testsend[0] = 0x08;
-            // The read buffer is cleared before each query, so the one byte read back is the reply
-            // to this query and not a leftover byte.
+            // The read buffer and the reply byte are cleared before each query, so the one byte read
+            // back is the reply to this query and not a leftover byte. No reply reads as zero.
             m_Port.ClearReadBuf();
             m_Port.SendData(testsend, 0, testsend.Length);
+            RecData[0] = 0;
             m_Port.ReadData(RecData, 0, 1);
-            // A zero reply byte is treated as "not ready". The method still returns true, and the
+            // A zero reply byte is treated as "not ready". The method returns false, and the
             // version labels keep their plain captions.
             if (RecData[0] == 0)
             {
                 MessageBox.Show("Device is not ready.");
                 Version_Cap = "";
-                return true;
+                return false;
             }
             if (RecData[0] != 0)
             {
@@ -259,12 +260,13 @@ namespace SerialCom
             testsend[0] = 0x09;
             m_Port.ClearReadBuf();
             m_Port.SendData(testsend, 0, testsend.Length);
+            RecData[0] = 0;
             m_Port.ReadData(RecData, 0, 1);
             if (RecData[0] == 0)
             {
                 MessageBox.Show("Device is not ready.");
                 Version_Main = "";
-                return true;
+                return false;
             }
             if (RecData[0] != 0)
             {
@@ -303,7 +305,7 @@ namespace SerialCom
             startInfo.FileName = "capture\\01.Burn_HW_FW_DESC.bat";
             startInfo.UseShellExecute = false;
             startInfo.CreateNoWindow = false;
-            System.Diagnostics.Process.Start(startInfo);
+            System.Diagnostics.Process.Start(startInfo).Dispose();
 
         }
 
@@ -328,10 +330,10 @@ namespace SerialCom
             myreset.FileName = "capture\\HW_FW_DESC\\reset NUC.bat";
             myreset.UseShellExecute = false;
             myreset.CreateNoWindow = true;
-                System.Diagnostics.Process.Start(myreset);
+                System.Diagnostics.Process.Start(myreset).Dispose();
                 System.Threading.Thread.Sleep(200);
 
-            System.Diagnostics.Process.Start(myreset);
+            System.Diagnostics.Process.Start(myreset).Dispose();
             System.Threading.Thread.Sleep(500);
 
             //Connect COM port

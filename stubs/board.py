@@ -2,7 +2,8 @@
 # Stand-in for the USB video capture board, which can't be had here. It opens a pseudo-terminal,
 # shows it as the serial port /dev/ttyUSB<n> and prints that name. To the query byte 0x08 it
 # answers the capture controller's firmware version, to 0x09 the main controller's: one byte,
-# major number in the high nibble and minor in the low, 0 for "not ready".
+# major number in the high nibble and minor in the low, 0 for "not ready"; a negative version
+# gives no answer.
 # Usage: board.py CAPTURE MAIN, e.g. board.py 0x13 0x21. Mono needs ptyioctl.so to open the port.
 import os
 import signal
@@ -23,7 +24,8 @@ print(link, flush=True)
 try:
     while True:
         for query in os.read(master, 64):
-            if query in (0x08, 0x09):
-                os.write(master, bytes([capture if query == 0x08 else main]))
+            version = {0x08: capture, 0x09: main}.get(query, -1)
+            if version >= 0:
+                os.write(master, bytes([version]))
 finally:
     os.unlink(link)

@@ -94,6 +94,7 @@ public class ConverterFormTests : IDisposable
     [Theory]
     [InlineData(0x00, 0x21)]
     [InlineData(0x13, 0x00)]
+    [InlineData(0x13, -1)]   // the main controller gives no answer
     public void Read_ZeroReply_SaysNotReadyAndKeepsCaptions(int capture, int main)
     {
         using (var board = new Board(capture, main))
@@ -104,6 +105,10 @@ public class ConverterFormTests : IDisposable
             Assert.Equal(new[] { "Device is not ready." }, messages);
             Assert.Equal("Firmware Version(Capture):", Field<Label>(form, "label_EJ511").Text);
             Assert.Equal("Firmware Version(Main):", Field<Label>(form, "label_main").Text);
+
+            // Connecting to a device that is not ready leaves the form disconnected.
+            Invoke(form, "open_button_Click");
+            AssertDisconnected(form);
         }
     }
 
