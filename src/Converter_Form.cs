@@ -22,7 +22,7 @@ namespace SerialCom
 
         private SerialConnector m_Port;
         private System.Object[] Group_Port;
-        private System.Object[] Group_Port1;
+        private System.Object[] Group_Port_New;
 
         private System.String Version_Main;
         private System.String Version_Cap;
@@ -81,15 +81,15 @@ namespace SerialCom
         /// </summary>
         private void SerialComDetect()
         {
-            Group_Port1 = SerialPort.GetPortNames();
+            Group_Port_New = SerialPort.GetPortNames();
             // The list is rebuilt only when the number of ports changes. If one port is swapped
             // for another, the count stays the same and the old list is kept. After a rebuild, the
             // first port is selected again.
-            if(Group_Port.Length != Group_Port1.Length )
+            if(Group_Port.Length != Group_Port_New.Length )
             {
                 ComSel.Items.Clear();
-                ComSel.Items.AddRange(Group_Port1);
-                Group_Port = Group_Port1;
+                ComSel.Items.AddRange(Group_Port_New);
+                Group_Port = Group_Port_New;
 
                 if (ComSel.Items.Count != 0)
                 {
@@ -312,7 +312,7 @@ namespace SerialCom
         private void button_read_Click(object sender, EventArgs e)
         {
             this.Cursor = Cursors.WaitCursor;
-            capture();
+            ResetAndReadDeviceInfo();
             this.Cursor = Cursors.Default;
         }
 
@@ -321,7 +321,7 @@ namespace SerialCom
 
         }
 
-        private void capture()
+        private void ResetAndReadDeviceInfo()
         {
             //Reset HW        
             ProcessStartInfo myreset = new ProcessStartInfo();
